@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class PluginTool : MonoBehaviour
+{
+    private PluginTool() { }
+    private static PluginTool _instance = null;
+    public static PluginTool GetInstance()
+    {
+        if (_instance == null)
+        {
+            _instance = new PluginTool();
+        }
+        return _instance;
+    }
+
+    public void savePhoto(string filename)
+    {
+        
+    }
+}

@@ -4,6 +4,7 @@
 public enum JieDuan
 {
     KaiShi,//开始
+    YouXiZhong,//游戏中
     /// <summary>
     /// ShengLi, ShiBai and ShengLiQian are checked as end-of-round states before offering or
     /// handling ads.

@@ -56,7 +56,7 @@ public class GateControl : MonoBehaviour {
 	
 	private GameObject btnNextLesson;
 	
-	private GameObject gridNet;
+	public GameObject gridNet;
 
 	/// <summary>
 	/// Cell codes use the constants above. Level coordinates are shifted by offset (13) into this
@@ -268,6 +268,7 @@ public class GateControl : MonoBehaviour {
 		chooseAngelaBtnControl = objChooseBtn.GetComponent<ChooseAngelaBtnControl>();
 		chooseAngelaBtnControl.gateControl = this;
 
+		GameManager.GetInstance ().jieDuanBig = JieDuan.YouXiZhong;
 		ChooseLeft ();
 
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Excel;
+using ExcelDataReader;
 
 /// <summary>
 /// Builds one character on its cloud: the figure, a bright cloud and a dimmed cloud, plus a

@@ -15,6 +15,6 @@ public class PluginTool : MonoBehaviour
 
     public void savePhoto(string filename)
     {
-        
+        PhotoAlbum.Save(filename);
     }
 }

@@ -2,7 +2,7 @@ using System.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
-using Excel;
+using ExcelDataReader;
 using System.Collections;
 
 /// <summary>

@@ -224,7 +224,7 @@ public class SmallBtnItem : MonoBehaviour
             return;
         }
 
-        if (GameManager.GetInstance().jieDuanBig != JieDuan.WAN_FA)
+        if (GameManager.GetInstance().jieDuanBig != JieDuan.YouXiZhong)
         {
             return;
         }
@@ -254,7 +254,7 @@ public class SmallBtnItem : MonoBehaviour
             return;
         }
 
-        if (GameManager.GetInstance().jieDuanBig != JieDuan.WAN_FA)
+        if (GameManager.GetInstance().jieDuanBig != JieDuan.YouXiZhong)
         {
             return;
         }
@@ -331,7 +331,7 @@ public class SmallBtnItem : MonoBehaviour
             ///播放音效
             GameAudioYinXiao.sharedInstance.Play(GameAudioYinXiao.sharedInstance.Music_300); 
         }
-        else if (GameManager.GetInstance().jieDuanBig == JieDuan.WAN_FA)
+        else if (GameManager.GetInstance().jieDuanBig == JieDuan.YouXiZhong)
         {
             MoveDir moveDir = CheckDir();
 

@@ -56,7 +56,7 @@ public class TiShiData : MonoBehaviour
         string tempPath = string.Empty;
         Vector3 posVec3 = Vector3.zero;
         //步骤类型
-        if (curStruct.tiShiEventType == TiShiEventType.DianJi)
+        if (curStruct.tiShiEventType == TiShiEventType.ZouYiBu)
         {
             tempPath = "yindao/dianji_z";
             // This changes the list entry itself, since TiShiDataStruct is a class. Single taps
@@ -124,7 +124,7 @@ public class TiShiData : MonoBehaviour
         TiShiDataStruct curStruct = tishiList[curIndex];
 
         float waitRunNext = 0f; //操作有不同的等待时间 根据操作类型设置
-        if (curStruct.tiShiEventType == TiShiEventType.DianJi)
+        if (curStruct.tiShiEventType == TiShiEventType.ZouYiBu)
         {
             gateControl.HandMove(curStruct.dir, 1);
             waitRunNext = 1.2f;
@@ -146,7 +146,7 @@ public class TiShiData : MonoBehaviour
     private void MoveMultiSteps(TiShiDataStruct curTiShiData)
     {
         NodeStruct curNode = null;
-        if (gateControl.chooseDirValue == ChooseDirEnum.LEFT)
+        if (gateControl.chooseDirValue == ChooseState.LEFT)
         {
             curNode = gateControl.leftArmList[gateControl.leftArmList.Count - 1];
         }
@@ -241,7 +241,7 @@ public class TiShiData : MonoBehaviour
         int tempY = 0;
 
         NodeStruct curNode = null;
-        if (gateControl.chooseDirValue == ChooseDirEnum.LEFT)
+        if (gateControl.chooseDirValue == ChooseState.LEFT)
         {
             curNode = gateControl.leftArmList[gateControl.leftArmList.Count - 1];
         }

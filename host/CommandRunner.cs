@@ -137,9 +137,10 @@ namespace Host
             Pointer(go);
             EngineHost.SetMouseButton(0, true);
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            // NGUI tells of the release before the click (MenuStartPress relies on it).
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             EngineHost.SetMouseButton(0, false);
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
 
         static void Pointer(GameObject go)

@@ -393,12 +393,12 @@ public class GateControl : MonoBehaviour {
 		// hand moves made in this attempt.
 		if (!isPassByGuide) {
 			this.passCurSteps = testMoveNum;
-			if (passCurSteps < passMinSteps) {
+			if (passCurSteps < passMinSteps || !PlayerPrefs.HasKey (keyName_Step)) {
 				passMinSteps = passCurSteps;
 				PlayerPrefs.SetInt(keyName_Step,passMinSteps);
 			}
 			
-			if (passCurTime <  passMinTime) {
+			if (passCurTime <  passMinTime || !PlayerPrefs.HasKey (keyName_Time)) {
 				this.passMinTime = this.passCurTime;
 				PlayerPrefs.SetInt(keyName_Time,passMinTime);
 			}

@@ -86,6 +86,7 @@ public class GameAudioYinXiao : MonoBehaviour
         Music_305.mute = isClose;
         Music_306.mute = isClose;
         Music_307.mute = isClose;
+        Music_308.mute = isClose;
         Music_310.mute = isClose;
         Music_311.mute = isClose;
         Music_312.mute = isClose;

@@ -140,6 +140,11 @@ public class TiShiData : MonoBehaviour
             gateControl.chooseAngelaBtnControl.ClickChooseBtn(true);
             waitRunNext = 1.2f;
         }
+        // 最后一步做完就算引导通关：胜利可能比下面的等待先到
+        if (curIndex == tishiList.Count - 1)
+        {
+            gateControl.isPassByGuide = true;
+        }
         StartCoroutine(WaitToRunNext(waitRunNext));
     }
 

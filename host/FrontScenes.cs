@@ -91,7 +91,7 @@ namespace Host
             root.AddComponent<UIPanel>();
             GameObject logo = Build.Button("Logo", root, null, null);
             logo.AddComponent<UISprite>();
-            logo.AddComponent<LogoControl>().waitTime = 3f;
+            logo.AddComponent<LogoControl>().waitTime = 10f;
             LogoClockZhuan clock = Build.Add<LogoClockZhuan>(root, "LogoClock", 0, -200);
             clock.objMinute = Build.Add<UISprite>(clock.gameObject, "Minute").gameObject;
             clock.objHour = Build.Add<UISprite>(clock.gameObject, "Hour").gameObject;

@@ -50,6 +50,10 @@ namespace Host
         public static void Start(HostOptions o, Action<string> log)
         {
             EngineHost.Reset();
+            // As a process exit would, close what the last world left open: off Android, ReadGameConstantInfo
+            // opens the sheet unshared and never closes it.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             EngineHost.LogSink = log;
             AdsStandIn.Reset();
             ResetStatics();

@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
         {
             string printed = runner.Run(line);
             Assert.DoesNotContain("error:", printed);
+            Assert.False(printed.Contains("Exception:"), printed);
             all += printed;
         }
         return all;
@@ -54,6 +55,13 @@ public abstract class GameTest : IDisposable
     protected static int Cell(GateControl gateControl, int x, int y)
     {
         return gateControl.gridArrray[x + 13, y + 13];
+    }
+
+    /// <summary>Row y (level y 0..17) of the board as `show` prints it.</summary>
+    protected string Row(int y)
+    {
+        string[] lines = Run("show").Replace("\r", "").Split('\n');
+        return lines[Array.FindIndex(lines, l => l.StartsWith("scene=")) + 1 + y];
     }
 
     protected static GameObject Active(string name)

@@ -131,12 +131,13 @@ namespace Host
             for (int i = 0; i < frames; i++) EngineHost.Frame(1 / 60f);
         }
 
-        // NGUI's click: pointer on the object, OnPress(true), OnClick, OnPress(false), the button held in between.
+        // NGUI's click: pointer on the object, OnPress(true), one frame with the button held, OnPress(false), OnClick.
         void Click(GameObject go)
         {
             Pointer(go);
             EngineHost.SetMouseButton(0, true);
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            EngineHost.Frame(1 / 60f);
             // NGUI tells of the release before the click (MenuStartPress relies on it).
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             EngineHost.SetMouseButton(0, false);

@@ -217,11 +217,6 @@ namespace Host
             btns.showGridBtn.AddComponent<UISprite>().spriteName = "menu";
             Build.Button("GridBtn", btnsObj, gc, "ShowGridNet", -264, -510).AddComponent<UISprite>().spriteName = "grid";
 
-            CenterControl center = Build.Add<CenterControl>(btnsObj, "Center", EyeX, EyeY);
-            center.objMask = Build.Add<UISprite>(center.gameObject, "CenterMask").gameObject;
-            center.objObstacleNormal = Build.Add<UISprite>(center.gameObject, "CenterNormal").gameObject;
-            btns.centerSprite = center.gameObject;
-
             for (int i = 0; i < 2; i++)
             {
                 bool left = i == 0;

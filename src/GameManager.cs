@@ -60,6 +60,11 @@ public class GameManager : MonoBehaviour {
 		if(PlayerPrefs.HasKey(SOUND_OPEN)){
 			isSoundOpen=PlayerPrefs.GetInt (SOUND_OPEN);
 		}
+		if(isSoundOpen==0){
+			GameAudio.sharedInstance.bgm_cur.mute=true;
+			GameAudioPlayOnShot.sharedInstance.curAudio.mute=true;
+			GameAudioYinXiao.sharedInstance.Mute(true);
+		}
 		// 0 means the first guide has not been finished; input rules test for that value.
 		if(PlayerPrefs.HasKey(GUIDE_FIRST)){
 			isGuideFirstFinish=PlayerPrefs.GetInt (GUIDE_FIRST);

@@ -36,6 +36,7 @@ public class ChildMenuTest : GameTest
     {
         Saved(GameManager.SOUND_OPEN, 0);
         StartGate(2);
+        AssertMuted(true);   // the saved setting reaches the audio at launch
         Run("click MenuBtn", "wait 0.5", "click MenuVoice");   // refused while the menu opens
         Assert.NotNull(Active(Menu));
         Assert.Equal(0, PlayerPrefs.GetInt(GameManager.SOUND_OPEN));

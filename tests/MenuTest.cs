@@ -81,17 +81,17 @@ public class MenuTest : GameTest
         Assert.Equal("Menu", Scene());
     }
 
-    // Job 5: once an intro was seen, a press during it captures the screen and speeds time up until the stage end.
+    // Job 5: once an intro was seen, a click during it captures the screen and speeds time up until the stage end.
     [Fact]
-    public void PressDuringASeenIntroSpeedsItUp()
+    public void ClickDuringASeenIntroSpeedsItUp()
     {
         // The menu intro: not sped up before it was seen, sped up after.
         Start("Menu");
-        Run("wait 0.5", "press Space", "wait 0.1", "release Space");
+        Run("wait 0.5", "click Space");
         Assert.Equal(1f, Time.timeScale);
         Saved(SeenMenu, 1);
         Start("Menu");
-        Run("wait 0.5", "press Space", "wait 0.1", "release Space");
+        Run("wait 0.5", "click Space");
         Assert.Equal(GameManager.GetInstance().fastGameSpeed, Time.timeScale);
         Assert.NotNull(Active("Screenshot"));
         Run("wait 1.6");   // the 16 s intro at 10x
@@ -101,11 +101,11 @@ public class MenuTest : GameTest
         // The level start of gate 1, the same way.
         Saved(GameManager.GUIDE_FIRST, 1);
         Start("LoveMachine", 1);
-        Run("wait 0.5", "press GridBtn", "wait 0.1", "release GridBtn");
+        Run("wait 0.5", "click GridBtn");
         Assert.Equal(1f, Time.timeScale);
         Saved("keyName_KanGuoStart_2", 1);
         Start("LoveMachine", 1);
-        Run("wait 0.5", "press GridBtn", "wait 0.1", "release GridBtn");
+        Run("wait 0.5", "click GridBtn");
         Assert.Equal(GameManager.GetInstance().fastGameSpeed, Time.timeScale);
         Assert.NotNull(Active("IntroShot"));
         Run("wait 1.9");   // the 18 s intro at 10x

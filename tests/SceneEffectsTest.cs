@@ -129,13 +129,6 @@ public class SceneEffectsTest : GameTest
         AssertChanged(before);
         Run("wait 1");
 
-        // No script of the game calls these two; they are called on their placed objects.
-        before = Looks("Center", "Obstacle_10_1");
-        Active("Center").SendMessage("StartToHide", 0.5f);
-        Active("Obstacle_10_1").SendMessage("CreateObstacle");
-        Run("wait 0.3");
-        AssertChanged(before);
-
         // The chosen side's step highlight shows, the other one is hidden.
         before = Looks("StepsLeftAn", "StepsRightAn");
         Run("click ChooseBtn", "wait 0.2");

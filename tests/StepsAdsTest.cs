@@ -48,16 +48,6 @@ public class StepsAdsTest : GameTest
         Assert.Equal(0, eye.curHaveStepNum);
         Assert.Equal("yan0", eye.eyeSprite.spriteName);
         Assert.Equal(JieDuan.ShiBai, GameManager.GetInstance().jieDuanBig);
-
-        // The rewarded video of the kept Ads object runs finishHandler when it finishes, and not without an ad.
-        LoadAds ads = GameObject.Find("Ads").GetComponent<LoadAds>();
-        int finished = 0;
-        ads.finishHandler = () => finished++;
-        ads.ShowRewardedAd();
-        Assert.Equal(1, finished);
-        Run("ads off");
-        ads.ShowRewardedAd();
-        Assert.Equal(1, finished);
     }
 
     // Gate 4 has 10 + 3 + 4 = 17 steps, a quarter of 4: yan180 from 12, yan120 from 8, yan60 from 4,

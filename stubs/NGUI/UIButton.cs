@@ -24,14 +24,6 @@ public class EventDelegate
     public MonoBehaviour target;
     public string methodName;
 
-    public EventDelegate() { }
-
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        this.target = target;
-        this.methodName = methodName;
-    }
-
     /// <summary>
     /// Calls target.methodName (public or not, declared on its class or a base class); parameters, if the
     /// method has any, get their default values (false, 0, null). False when there is nothing to call.

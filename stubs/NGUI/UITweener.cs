@@ -20,9 +20,6 @@ public abstract class UITweener : MonoBehaviour
     float mFactor;
     float mDir = 1f;
 
-    /// <summary>Progress 0..1 of the current run (before the curve).</summary>
-    public float tweenFactor { get { return mFactor; } }
-
     static AnimationCurve LinearCurve()
     {
         return new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));

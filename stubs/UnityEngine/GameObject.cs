@@ -42,8 +42,6 @@ namespace UnityEngine
             else World.DeactivateTree(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         /// <summary>Awake and OnEnable run at once when the object is active in the scene; Start comes before its first Update.</summary>
@@ -68,12 +66,6 @@ namespace UnityEngine
         }
 
         public T[] GetComponents<T>() { return Collect<T>(false, true); }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = Collect<T>(includeInactive, false);
-            return all.Length > 0 ? all[0] : default(T);
-        }
 
         /// <summary>This object's and its descendants' components, depth first; inactive objects only with includeInactive.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(includeInactive, false); }
@@ -111,7 +103,6 @@ namespace UnityEngine
 
         /// <summary>Calls methodName (any visibility) on every component here; missing receivers are ignored.</summary>
         public void SendMessage(string methodName) { World.Send(this, methodName, null, false, false); }
-        public void SendMessage(string methodName, object value) { World.Send(this, methodName, value, true, false); }
         public void SendMessage(string methodName, SendMessageOptions options) { World.Send(this, methodName, null, false, options == SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -120,10 +111,7 @@ namespace UnityEngine
         }
 
         /// <summary>SendMessage to this object and every active descendant.</summary>
-        public void BroadcastMessage(string methodName) { Broadcast(this, methodName, null, false); }
         public void BroadcastMessage(string methodName, object parameter) { Broadcast(this, methodName, parameter, true); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { Broadcast(this, methodName, null, false); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Broadcast(this, methodName, parameter, true); }
 
         static void Broadcast(GameObject go, string name, object arg, bool hasArg)
         {

@@ -32,13 +32,11 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Scheduler.Stop(c => ReferenceEquals(c.owner, this) && c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(c => ReferenceEquals(c.owner, this) && c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Scheduler.Stop(c => c == routine); }
-        public void StopAllCoroutines() { Scheduler.StopAll(this); }
 
         public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time, 0f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Scheduler.Invoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Scheduler.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Scheduler.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Scheduler.IsInvoking(this, methodName); }
     }
 
     public class YieldInstruction { }
@@ -73,18 +71,12 @@ namespace UnityEngine
             this.url = url;
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             try { bytes = File.ReadAllBytes(path); }
-            catch (Exception e)
-            {
-                bytes = new byte[0];
-                error = e.Message;
-            }
+            catch (Exception) { bytes = new byte[0]; }
         }
 
         public string url { get; private set; }
         public byte[] bytes { get; private set; }
-        public string error { get; private set; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-        public bool isDone { get { return true; } }
         public void Dispose() { }
     }
 
@@ -202,8 +194,6 @@ namespace UnityEngine
         {
             timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && (name == null || t.name == name));
         }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name) { return timers.Exists(t => ReferenceEquals(t.owner, owner) && t.name == name); }
 
         /// <summary>Calls the due Invoke timers (one call per timer per frame); a repeating one comes back repeatRate later.</summary>
         internal static void RunInvokes()

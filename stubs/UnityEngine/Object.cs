@@ -70,8 +70,6 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
-
         /// <summary>Objects of type on the active GameObjects of the scene.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -249,6 +247,5 @@ namespace UnityEngine
     {
         public readonly Type[] types;
         public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
     }
 }

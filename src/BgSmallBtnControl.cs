@@ -94,9 +94,9 @@ public class BgSmallBtnControl : MonoBehaviour {
         }
         else
         {
-            // After a failed move, every marker from index moveNum onward is faded out and moveNum
-            // is set to 0, which ends playback below.
-            for (int i = moveNum; i < objStepList.Count; i++)
+            // After a failed move, the markers of the steps not yet made (from Count − moveNum
+            // onward) are faded out and moveNum is set to 0, which ends playback below.
+            for (int i = objStepList.Count - moveNum; i < objStepList.Count; i++)
             {
                 if (objStepList[i] != null)
                 {
@@ -281,7 +281,7 @@ public class BgSmallBtnControl : MonoBehaviour {
             // the MoveDir order. The recursive result is discarded; only isAdd is updated.
             if (moveDirRes >= MoveDir.LEFT_UP)
             {
-                if (curIndex + 1 >= chooseBtnList.Count)
+                if (curIndex + 2 >= chooseBtnList.Count)
                 {
                     if (moveDirRes == MoveDir.LEFT_UP || moveDirRes == MoveDir.RIGHT_UP)
                     {

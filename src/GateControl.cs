@@ -1082,7 +1082,8 @@ public class GateControl : MonoBehaviour {
 		}
 
 
-		if (isLose) {
+		// Each falling heart runs this check; only the first to find the loss plays it.
+		if (isLose && GameManager.GetInstance ().jieDuanBig != JieDuan.ShiBai) {
 			DoLose();
 		}
 
@@ -1234,8 +1235,8 @@ public class GateControl : MonoBehaviour {
 	private void MoveObjFinish () {
 
 		// Ignored during pre-win so input stays locked and no fall or loss is triggered while the
-		// win sequence plays.
-		if (GameManager.GetInstance().jieDuanBig == JieDuan.ShengLiQian) {
+		// win sequence plays, and after a loss, so the hand and push tweens of one move lose once.
+		if (GameManager.GetInstance().jieDuanBig == JieDuan.ShengLiQian || GameManager.GetInstance().jieDuanBig == JieDuan.ShiBai) {
 			return;
 		}
 
@@ -1400,7 +1401,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1433,7 +1434,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("TuiDong");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("TuiDong");
 							}
 						}
@@ -1444,7 +1445,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1545,7 +1546,7 @@ public class GateControl : MonoBehaviour {
 							handControlLeft.animator.SetBool("isXingJin",false);
 							handControlLeft.animator.SetTrigger("KongTui");
 						}else {
-							handControlLeft.animator.SetBool("isXingJin", false);
+							handControlRight.animator.SetBool("isXingJin", false);
 							handControlRight.animator.SetTrigger("KongTui");
 						}
 					}
@@ -1572,7 +1573,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1603,7 +1604,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("TuiDong");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("TuiDong");
 							}
 						}
@@ -1614,7 +1615,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1714,7 +1715,7 @@ public class GateControl : MonoBehaviour {
 							handControlLeft.animator.SetBool("isXingJin",false);
 							handControlLeft.animator.SetTrigger("KongTui");
 						}else {
-							handControlLeft.animator.SetBool("isXingJin",false);
+							handControlRight.animator.SetBool("isXingJin",false);
 							handControlRight.animator.SetTrigger("KongTui");
 						}
 					}
@@ -1741,7 +1742,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1772,7 +1773,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("TuiDong");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("TuiDong");
 							}
 						}
@@ -1783,7 +1784,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1877,7 +1878,7 @@ public class GateControl : MonoBehaviour {
 							handControlLeft.animator.SetBool("isXingJin",false);
 							handControlLeft.animator.SetTrigger("KongTui");
 						}else {
-							handControlLeft.animator.SetBool("isXingJin", false);
+							handControlRight.animator.SetBool("isXingJin", false);
 							handControlRight.animator.SetTrigger("KongTui");
 						}
 					}
@@ -1904,7 +1905,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}
@@ -1935,7 +1936,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("TuiDong");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("TuiDong");
 							}
 						}
@@ -1946,7 +1947,7 @@ public class GateControl : MonoBehaviour {
 								handControlLeft.animator.SetBool("isXingJin",false);
 								handControlLeft.animator.SetTrigger("KongTui");
 							}else {
-								handControlLeft.animator.SetBool("isXingJin",false);
+								handControlRight.animator.SetBool("isXingJin",false);
 								handControlRight.animator.SetTrigger("KongTui");
 							}
 						}

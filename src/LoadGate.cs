@@ -68,7 +68,7 @@ public class LoadGate : MonoBehaviour
         if (gateControl.isKanGuoStart != 0)
         {
             // Reset starts are already sped up in Start, so a click must not capture again.
-            if (isStartStage && Input.GetMouseButton(0) && !isCaptureStart &&!GateControl.isFromReset)
+            if (isStartStage && Input.GetMouseButton(0) && !isCaptureStart &&!GateControl.isFromReset && !GateControl.isFromResetAds)
             {
                 isCaptureStart = true;
 
@@ -194,6 +194,8 @@ public class LoadGate : MonoBehaviour
         byte[] imagebytes = tex.EncodeToPNG();
 
         tex.Compress(false);
+        // The earlier capture of this scene is freed before it is replaced.
+        Destroy(image.mainTexture);
         image.mainTexture = tex;
 
 

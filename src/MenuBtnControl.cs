@@ -25,7 +25,8 @@ public class MenuBtnControl : MonoBehaviour
     }
 
     /// <summary>
-    /// A first click only selects a level; clicking the already chosen button starts it.
+    /// A first click only selects a level; clicking the already chosen button starts it, except
+    /// during the intro, where ChooseGate refuses it.
     /// </summary>
     void OnClick()
     {
@@ -33,7 +34,7 @@ public class MenuBtnControl : MonoBehaviour
         {
             return;
         }
-        if (isChoose)//已经选择完毕，跳转页面
+        if (isChoose && !menuControl.isStartStage)//已经选择完毕，跳转页面
         {
             //进入游戏
             GameManager.GetInstance().curGateIndex = curIndex;

@@ -23,7 +23,7 @@ public class MenuControl : MonoBehaviour
 
     private bool isCapture;
 
-    private bool isStartStage;
+    public bool isStartStage;
 
     private bool isChanging;
 

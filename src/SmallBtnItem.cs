@@ -50,10 +50,10 @@ public class SmallBtnItem : MonoBehaviour
                 }
             }
 
-            // Lets the first-level guide trigger the long-press move on this cell while the first
-            // guide is not finished, then marks the guide done so this runs only once.
+            // Lets the first-level guide trigger the long-press move on the cell under the finger
+            // while the first guide is not finished, then marks the guide done so this runs only once.
             if(GameManager.GetInstance().curGateIndex == 0 && GuideLongPress.isLongPress && 
-                GameManager.GetInstance().isGuideFirstFinish == 0)
+                GameManager.GetInstance().isGuideFirstFinish == 0 && IsUnderPointer())
             {
                 GuideLongPress.isLongPress = false;
                 GameAudioYinXiao.sharedInstance.Play(GameAudioYinXiao.sharedInstance.Music_307);
@@ -64,6 +64,14 @@ public class SmallBtnItem : MonoBehaviour
                 guide_1.DestoryGuideStep_7();
             }
         }
+    }
+
+    /// <summary> 手指是否在这一格上 </summary>
+    private bool IsUnderPointer()
+    {
+        Vector3 pointerPos = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+        float halfWidth = BgSmallBtnControl.GetInstance().gateControl.ArmWidth / 2;
+        return Mathf.Abs(pointerPos.x) <= halfWidth && Mathf.Abs(pointerPos.y) <= halfWidth;
     }
 
     /// <summary> 计算指挥棒移动步数 </summary>
@@ -214,17 +222,17 @@ public class SmallBtnItem : MonoBehaviour
     /// <summary> 鼠标按下 </summary>
     void OnPress(bool isDown)
     {
-        // Long press is ignored while input is blocked, the arm is moving, or the first guide is
-        // unfinished, and only counts in the play stage.
-        if (!BgSmallBtnControl.GetInstance().gateControl.isCanClick ||
+        // A press is ignored while input is blocked, the arm is moving, or the first guide is
+        // unfinished, and only counts in the play stage; a release always clears the press.
+        if (isDown && (!BgSmallBtnControl.GetInstance().gateControl.isCanClick ||
             BgSmallBtnControl.GetInstance().gateControl.isStarMoving ||
             BgSmallBtnControl.GetInstance().isBeginMove ||
-            GameManager.GetInstance().isGuideFirstFinish == 0)
+            GameManager.GetInstance().isGuideFirstFinish == 0))
         {
             return;
         }
 
-        if (GameManager.GetInstance().jieDuanBig != JieDuan.YouXiZhong)
+        if (isDown && GameManager.GetInstance().jieDuanBig != JieDuan.YouXiZhong)
         {
             return;
         }

@@ -46,8 +46,10 @@ public class MenuTest : GameTest
         Assert.True(GameAudioYinXiao.sharedInstance.Music_301.isPlaying);
         MenuControl menu = Menu();
         Assert.True(menu.menuBtnControls[1].isChoose);   // the last shown button stays the choice
+        Run("click MenuBtn_1", "wait 1");                 // nor does the chosen one start its gate
+        Assert.Equal("Menu", Scene());
 
-        Run("wait 11");
+        Run("wait 10");
         Assert.Contains("gate=1", Run("show"));
         GameObject first = menu.menuBtnControls[0].gameObject;
         Run("click MenuBtn_0", "wait 0.6");

@@ -65,6 +65,14 @@ public class WinLoseTest : GameTest
         Assert.Equal(3, Gm.resetTimes);
         Assert.NotNull(Active("HintYes"));
         Assert.False(gate.isPopUpFromReset);
+
+        // Gate 1's ten steps: eight up and back, then two pushes; the last push loses once (not once per tween).
+        StartGate(1);
+        for (int i = 0; i < 4; i++) Run("tap 5 7", "wait 1.5", "tap 5 8", "wait 1.5");
+        Run("ads off", "tap 6 8", "wait 1.5", "tap 7 8", "wait 1.5");
+        Assert.Equal(JieDuan.ShiBai, Gm.jieDuanBig);
+        Run("wait 18");
+        Assert.Equal(1, Gm.resetTimes);
     }
 
     // Job 14: ResetBtn counts the reset and reloads the gate fast behind a load effect; the third opens the hint offer.

@@ -52,8 +52,8 @@ public class CaptureScreenControl : MonoBehaviour {
 		objBtn.SetActive (true);
 
 		// This branch uses shareLabelObj, which exists only when Start created it. A win on a gate
-		// other than 0 with passResetTime 4095 would reach here with it null.
-		if(BgSmallBtnControl.GetInstance ().gateControl.passResetTime == 4095 || GameManager.GetInstance().curGateIndex == 0){//第一次
+		// other than 0 with passResetTime 4095 has none, and gets the score labels below.
+		if(shareLabelObj != null && (BgSmallBtnControl.GetInstance ().gateControl.passResetTime == 4095 || GameManager.GetInstance().curGateIndex == 0)){//第一次
 			shareLabelObj.transform.localPosition = new Vector3(0,1062f,0);
 			foreach(Transform tran in shareLabelObj.GetComponentsInChildren<Transform>()){
 				// Layer 5 is Unity's built-in UI layer.
@@ -124,9 +124,8 @@ public class CaptureScreenControl : MonoBehaviour {
 		DateTime dateTime;
 		dateTime = new DateTime ();
 		dateTime = System.DateTime.Now;
-		// The name joins day, hour, month and second without padding, so different times can
-		// produce the same name and overwrite an earlier file.
-		string scShotType = String.Format ("Screenshot{0}{1}{2}{3}.jpg", dateTime.Day, dateTime.Hour, dateTime.Month, dateTime.Second);// 改文件名
+		// The name is the full date and time to the second, so a later screenshot keeps an earlier one.
+		string scShotType = String.Format ("Screenshot{0:yyyyMMddHHmmss}.png", dateTime);// 改文件名
 		//安卓平台截图保存本地相册
 		if (Application.platform == RuntimePlatform.Android) {
 			string directPath = "/mnt/sdcard/DCIM/Screenshots";
@@ -138,7 +137,7 @@ public class CaptureScreenControl : MonoBehaviour {
 			directPath = directPath + "/" + scShotType;
 			path1 = directPath;
 
-			// The bytes are PNG, even though the file name ends in .jpg.
+			// The bytes are PNG, as the file name says.
 			byte[] pngData = screenShot.EncodeToPNG ();//PNG
 			File.WriteAllBytes (path1, pngData);
 		}else if(Application.platform == RuntimePlatform.IPhonePlayer){
@@ -151,7 +150,8 @@ public class CaptureScreenControl : MonoBehaviour {
 			PluginTool.GetInstance().savePhoto(sb.ToString());
 		}
 
-		// Dropping the reference does not free the Texture2D itself.
+		// The screenshot texture is freed with the view.
+		Destroy (screenShot);
 		screenShot = null;
 		Destroy (this.gameObject);
 		if(shareLabelObj != null){
@@ -164,6 +164,7 @@ public class CaptureScreenControl : MonoBehaviour {
 	//放弃
 	public void ClickOnCancel(){
 		Debug.Log ("放弃");
+		Destroy (screenShot);
 		Destroy (this.gameObject);
 		if(shareLabelObj != null){
 			Destroy (shareLabelObj);

@@ -26,6 +26,11 @@ public class GameAudio : MonoBehaviour
         {
             instance = this;
         }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         if (bgm_cur == null)
         {
             bgm_cur = gameObject.AddComponent<AudioSource>();

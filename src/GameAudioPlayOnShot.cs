@@ -9,8 +9,8 @@ public class GameAudioPlayOnShot : MonoBehaviour
     public AudioSource curAudio;
     static GameAudioPlayOnShot instance;
     /// <summary>
-    /// Returns the first instance that woke; if none exists yet, it builds a bare host object and
-    /// adds this component to it.
+    /// Returns the first instance that woke; if none exists yet, it builds a host object and adds
+    /// this component to it, which adds its own source.
     /// </summary>
     public static GameAudioPlayOnShot sharedInstance
     {
@@ -26,11 +26,20 @@ public class GameAudioPlayOnShot : MonoBehaviour
 
     void Awake()
     {
-        // Only the first instance to wake is registered. Later copies still persist but are never
-        // returned by sharedInstance.
+        // Only the first instance to wake is registered and kept; a later copy destroys itself.
         if (instance == null)
         {
             instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        // The object that sharedInstance builds has no source yet.
+        if (curAudio == null)
+        {
+            curAudio = gameObject.AddComponent<AudioSource>();
         }
 
         DontDestroyOnLoad(gameObject);

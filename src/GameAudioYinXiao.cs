@@ -59,14 +59,19 @@ public class GameAudioYinXiao : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first awakened copy becomes the shared instance. DontDestroyOnLoad still keeps
-    /// every copy alive across scene loads.
+    /// Only the first awakened copy becomes the shared instance and is kept across scene loads;
+    /// a later copy destroys itself.
     /// </summary>
     void Awake()
     {
         if (instance == null)
         {
             instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);

@@ -88,6 +88,9 @@ public class LoadAds : MonoBehaviour
     {
         string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
 
+        // The interstitial being replaced is freed first.
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder().Build();
 
@@ -110,8 +113,10 @@ public class LoadAds : MonoBehaviour
 
     public bool IsGoogleAdReady()
     {
-        // Each check starts a new request and replaces the previous interstitial object.
-        RequestInterstitial();
+        // A new request replaces the interstitial only when it is not loaded (not yet, or used up
+        // by Show), so a loaded ad is kept for the check below.
+        if (!interstitial.IsLoaded())
+            RequestInterstitial();
         if (interstitial.IsLoaded())
             return true;
         return false;

@@ -8,7 +8,7 @@ public class PluginTool : MonoBehaviour
     {
         if (_instance == null)
         {
-            _instance = new PluginTool();
+            _instance = new GameObject("PluginTool").AddComponent<PluginTool>();
         }
         return _instance;
     }

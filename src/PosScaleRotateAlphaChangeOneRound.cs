@@ -203,8 +203,8 @@ public class PosScaleRotateAlphaChangeOneRound : MonoBehaviour {
         tp.from = gameObject.transform.localPosition;
         if (isPosOver)
         {
-            // The offset is added to the current position, and the return leg goes to originalPos.
-            // originalPos is never set in this class, so it stays Vector3.zero.
+            // The offset is added to the current position, and the return leg goes to originalPos,
+            // the position at click time.
             tp.to = gameObject.transform.localPosition + new Vector3(curPosX, curPosY, 0);
         }
         else
@@ -503,6 +503,9 @@ public class PosScaleRotateAlphaChangeOneRound : MonoBehaviour {
         else { 
             Debuger.LogError("没有精灵！！！！！！！！！！！！");
         }
+        // The position and scale at click time too, for the move and scale return legs.
+        originalPos = gameObject.transform.localPosition;
+        originalScale = gameObject.transform.localScale;
 
         if (isMove)
         {

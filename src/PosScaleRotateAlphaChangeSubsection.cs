@@ -733,9 +733,8 @@ public class PosScaleRotateAlphaChangeSubsection : MonoBehaviour
         {
             StartCoroutine(WaitToRunScale(scaleWaitTime));
             curScaleX = Random.Range(scaleX_Min, scaleX_Max);
-            // Y is drawn independently here even when isYueShuBiLi is set. The ratio is only
-            // enforced in SetScale when isScaleChange is on.
-            curScaleY = Random.Range(scaleY_Min, scaleY_Max);
+            // With isYueShuBiLi set, Y copies X here too, so the ratio holds when isScaleChange is off.
+            curScaleY = isYueShuBiLi ? curScaleX : Random.Range(scaleY_Min, scaleY_Max);
         }
         if (isRotate)
         {

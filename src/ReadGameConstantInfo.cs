@@ -57,6 +57,7 @@ public class ReadGameConstantInfo : MonoBehaviour
             bundle = new WWW(tempPath);
             yield return bundle;
             stream = BytesToStream(bundle.bytes);
+            bundle.Dispose();
         }
         else
         {
@@ -67,6 +68,8 @@ public class ReadGameConstantInfo : MonoBehaviour
         // The binary reader handles the legacy .xls format that the file name uses.
         IExcelDataReader excelReader = ExcelReaderFactory.CreateBinaryReader(stream);
         DataSet result = excelReader.AsDataSet();
+        // Closing the reader closes the stream too, so the file is not held open.
+        excelReader.Close();
 
         for (int i = 0; i < result.Tables.Count; i++)
         {

@@ -18,8 +18,7 @@ public class ShareScoreLabelControl : MonoBehaviour {
 		// Any stage other than a win shows the night number (gate index + 1). A win shows the
 		// current score. The best score is always filled in.
 		if(GameManager.GetInstance ().jieDuanBig != JieDuan.ShengLi){
-			// The "st" suffix is fixed, so it reads correctly only for 1.
-			shareLabel_1.text = (GameManager.GetInstance ().curGateIndex + 1).ToString() + "st Night";
+			shareLabel_1.text = (GameManager.GetInstance ().curGateIndex + 1).ToString() + Util.OrdinalSuffix(GameManager.GetInstance ().curGateIndex + 1) + " Night";
 			shareLabel_1.gameObject.SetActive (true);
 			shareLabel_2.gameObject.SetActive (false);
 		}else{

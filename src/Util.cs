@@ -37,6 +37,15 @@ public class Util
     }
 
     /// <summary>
+    /// 序数词后缀：1st 2nd 3rd 4th，11到13是th
+    /// </summary>
+    public static string OrdinalSuffix(int num)
+    {
+        int last = (num % 100 >= 11 && num % 100 <= 13) ? 0 : num % 10;
+        return last == 1 ? "st" : last == 2 ? "nd" : last == 3 ? "rd" : "th";
+    }
+
+    /// <summary>
     /// 适配屏幕，和截图用同样的750x1334规则：更高的屏幕保持宽750，其他保持高1334
     /// </summary>
     public static void AdaptiveUI()

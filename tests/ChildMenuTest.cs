@@ -68,6 +68,23 @@ public class ChildMenuTest : GameTest
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
 
+    // Job 21 after a win that scores 0 on gate 1, passed before but with no resets saved (passResetTime stays
+    // 4095): ten steps (one of the right hand, six up and back, three pushes) over 20 s. The preview shows the
+    // score labels.
+    [Fact]
+    public void ScreenshotAfterAZeroScoreWin()
+    {
+        Saved(GameManager.MAX_KEY, 2);
+        GateControl g = StartGate(1);
+        Run("ads off", "click ChooseBtn", "wait 1.5", "tap 12 8", "wait 1.5", "click ChooseBtn", "wait 1.5");
+        for (int i = 0; i < 3; i++) Run("tap 5 7", "wait 1.5", "tap 5 8", "wait 1.5");
+        Run("wait 3", "tap 6 8", "wait 1.5", "tap 7 8", "wait 1.5", "tap 8 8", "wait 24");
+        Assert.Equal(4095, g.passResetTime);
+        Run("click MenuBtn", "wait 1.5", "click MenuCapture", "wait 0.6");
+        Assert.Equal("0", Label("ShareScore"));
+        Assert.Null(Active("ShareNight"));
+    }
+
     // Job 21: after a win on gate 1 (Android) the preview shows at 90 % of the fitted 750 x 1334 shot with the
     // score and best; each share button writes the share png; Cancel closes; OK saves into DCIM/Screenshots.
     // Relaunched on iOS in play: the night number and saved best; OK saves into the data folder and the album.
@@ -118,7 +135,7 @@ public class ChildMenuTest : GameTest
         string best = g.bestScore.ToString();
         Start("LoveMachine", 1, RuntimePlatform.IPhonePlayer);
         Run("wait 19", "click MenuBtn", "wait 1.5", "click MenuCapture", "wait 0.6");
-        Assert.Equal("2st Night", Label("ShareNight"));
+        Assert.Equal("2nd Night", Label("ShareNight"));
         Assert.Equal(best, Label("ShareBest"));
         Assert.Equal(best, Label("StartLoseBest"));
         Run("click CaptureOk", "wait 0.1");

@@ -101,6 +101,19 @@ public class SceneEffectsTest : GameTest
         Run("click MenuBtn_0", "wait 0.15");
         AssertChanged(before);
 
+        // A one-round mover away from its parent's origin goes out and comes back to where it was clicked.
+        GameObject mover = new GameObject("Mover");
+        mover.transform.localPosition = new Vector3(30, 40, 0);
+        mover.AddComponent<UISprite>();
+        PosScaleRotateAlphaChangeOneRound one = mover.AddComponent<PosScaleRotateAlphaChangeOneRound>();
+        one.moveAnCurve = new AnimationCurve();
+        one.isMove = true;
+        one.moveX_Min = one.moveX_Max = 10f;
+        one.moveDurTime_Go_Min = one.moveDurTime_Go_Max = one.moveDurTime_Back_Min = one.moveDurTime_Back_Max = 0.2f;
+        mover.BroadcastMessage("ClickShine", "aa");
+        Run("wait 0.3");
+        Assert.Equal(new Vector3(30, 40, 0), mover.GetComponent<TweenPosition>().to);
+
         // Game scene, gate 8: background glows, clouds, stars, the viewport camera and the pre/next buttons in
         // the intro; the arm pieces reshuffle.
         Saved(GameManager.GUIDE_FIRST, 1);
@@ -119,6 +132,8 @@ public class SceneEffectsTest : GameTest
         Dictionary<string, string> arm = Looks("ClockLeft", "StepsLeft");
         Run("tap 5 5", "wait 0.15");
         AssertChanged(before);
+        Vector3 pulse = Active("Building_0").transform.localScale;
+        Assert.Equal(pulse.x, pulse.y, 4);   // it keeps its ratio (isYueShuBiLi)
         Run("wait 1");
         AssertChanged(arm);
 

@@ -58,5 +58,11 @@ namespace GoogleMobileAds.Api
             loaded = false;
             AdsStandIn.Shown.Add("google:" + adUnitId);
         }
+
+        /// <summary>Frees the ad: it is no longer loaded.</summary>
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 }
